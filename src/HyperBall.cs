@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class HyperBall : MonoBehaviour
+{
+    private GameObject SpikeBallClone;
+    public float timer;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// The ball is shrunk to 0.1 scale and given an extra impulse of 1.4 times force along this
+    /// item's right axis.
+    /// </summary>
+    void OnTriggerEnter2D(Collider2D obj)
+    {
+        if (obj.gameObject.tag == "Player")
+        {
+            GetComponent<BoxCollider2D>().enabled = false;
+            transform.GetChild(0).gameObject.SetActive(false);
+
+            SpikeBallClone = GameObject.FindGameObjectWithTag("Spikeball");
+            SpikeBallClone.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            SpikeBallClone.GetComponent<Rigidbody2D>().AddForce(transform.right * (SpikeBallClone.GetComponent<SpikeBall>().force *1.4f), ForceMode2D.Impulse);
+
+            Invoke("ChangeToNormal", timer);
+        }
+    }
+
+    /// <summary>
+    /// This sets the ball back to 0.2 scale and adds a further impulse instead of removing the
+    /// earlier one.
+    /// </summary>
+    void ChangeToNormal()
+    {
+        SpikeBallClone.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+        SpikeBallClone.GetComponent<Rigidbody2D>().AddForce(transform.right * SpikeBallClone.GetComponent<SpikeBall>().force, ForceMode2D.Impulse);
+        Destroy(this.gameObject);
+    }
+}
