@@ -65,6 +65,7 @@ public class GameManager : MonoBehaviour
             }
             else if(currentRound == rounds && !gameEnded)
             {
+                gameEnded = true;
                 Invoke("setScores", 1);
             }
         }
@@ -76,7 +77,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void setScores()
     {
-        gameEnded = true;
         GameObject scores = GameObject.FindGameObjectWithTag("CanvasResults").gameObject;
         if(playersArray.Length == 2)
         {
@@ -112,18 +112,11 @@ public class GameManager : MonoBehaviour
         return numberOfAlivePlayers;
     }
 
-    /// <summary>
-    /// The loop removes ShowScore up to eleven times, because StartNewRound adds it again every
-    /// round and a single -= removes only one subscription.
-    /// </summary>
     void StartnewGame()
     {
         currentRound = 1;
 
-        for (int i = 0; i < 11; i++)
-        {
-            SceneManager.activeSceneChanged -= ShowScore;
-        }
+        SceneManager.activeSceneChanged -= ShowScore;
         SceneManager.LoadScene(4);
 
         gameEnded = false;
@@ -139,8 +132,8 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Scene index 2 holds the two-player arena and 1 holds the four-player one. Both handlers are
-    /// added again on every round.
+    /// Scene index 2 holds the two-player arena and 1 holds the four-player one. Each handler is
+    /// removed before it is added, so it runs once a load.
     /// </summary>
     void StartNewRound()
     {
@@ -155,7 +148,9 @@ public class GameManager : MonoBehaviour
             SceneManager.LoadScene(1);
         }
 
+        SceneManager.activeSceneChanged -= getAllPlayers;
         SceneManager.activeSceneChanged += getAllPlayers;
+        SceneManager.activeSceneChanged -= ShowScore;
         SceneManager.activeSceneChanged += ShowScore;
     }
 

@@ -37,13 +37,12 @@ public class HyperBall : MonoBehaviour
     }
 
     /// <summary>
-    /// This sets the ball back to 0.2 scale and adds a further impulse instead of removing the
-    /// earlier one.
+    /// This sets the ball back to 0.2 scale and takes back the earlier impulse.
     /// </summary>
     void ChangeToNormal()
     {
         SpikeBallClone.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-        SpikeBallClone.GetComponent<Rigidbody2D>().AddForce(transform.right * SpikeBallClone.GetComponent<SpikeBall>().force, ForceMode2D.Impulse);
+        SpikeBallClone.GetComponent<Rigidbody2D>().AddForce(transform.right * (SpikeBallClone.GetComponent<SpikeBall>().force * -1.4f), ForceMode2D.Impulse);
         Destroy(this.gameObject);
     }
 }
