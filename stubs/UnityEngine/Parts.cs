@@ -2,7 +2,6 @@
 // rebuilt; each part keeps what it is given, for a reader to see.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine;
 
