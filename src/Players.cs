@@ -216,10 +216,12 @@ public class Players : MonoBehaviour
 
     /// <summary>
     /// Public so that items can trigger a wave of any length. The wave child stays active for the
-    /// given duration, and the cooldown starts only after it ends.
+    /// given duration, and the cooldown starts only after it ends; a wave still pending is replaced.
     /// </summary>
     public void ExpansiveWave(float duration)
     {
+        CancelInvoke("ChildDeactivate");
+        CancelInvoke("enableExpansiveWave");
         canExpansiveWave = false;
         GetComponent<Animator>().enabled = true;
         transform.GetChild(0).gameObject.SetActive(true);
@@ -229,7 +231,8 @@ public class Players : MonoBehaviour
 
     void ChildDeactivate()
     {
-        GetComponent<Animator>().enabled = false;
+        // A dead player's Animator keeps playing the death.
+        GetComponent<Animator>().enabled = !isAlive;
         transform.GetChild(0).gameObject.SetActive(false);
         mySpriteRendererComponent.sprite = cooldownSprite;
 

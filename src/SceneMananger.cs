@@ -51,8 +51,9 @@ public class SceneMananger : MonoBehaviour
     {
         SceneManager.LoadScene("Menu Screen");
         Destroy(this.gameObject);
-        // Destroys the persistent GameManager so that a new game starts with a fresh score and
-        // round count.
+        // Destroys the persistent GameManager, and its handler, so that a new game starts with a
+        // fresh score and round count.
+        SceneManager.activeSceneChanged -= GameManager.myGameManager.getAllPlayers;
         Destroy(GameObject.Find("Game Manager").gameObject);
     }
 
@@ -88,7 +89,7 @@ public class SceneMananger : MonoBehaviour
         {
             SceneManager.LoadSceneAsync("4P Game Screen");
         }
-        // StartGame removes itself after it runs once, while getAllPlayers stays subscribed.
+        // StartGame removes itself after it runs once, while getAllPlayers stays until LoadMenu.
         SceneManager.activeSceneChanged += StartGame;
         SceneManager.activeSceneChanged += GameManager.myGameManager.getAllPlayers;
     }
