@@ -160,7 +160,7 @@ public static class Screens
         int[,] corners = { { -10, 5 }, { 10, -5 }, { 10, 5 }, { -10, -5 } };
         for (int i = 0; i < players; i++)
         {
-                Player("Player " + (i + 1), corners[i, 0], corners[i, 1], keys[i], score.transform);
+            Player("Player " + (i + 1), corners[i, 0], corners[i, 1], keys[i], score.transform);
         }
 
         Rigidbody2D ball = Add<Rigidbody2D>("Spikeball", tag: "Spikeball");
