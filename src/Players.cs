@@ -110,20 +110,16 @@ public class Players : MonoBehaviour
     {
         if (obj.gameObject.tag != "wave")
         {
-            bool boolsForSides;
-
             if (obj.CompareTag("HorizontalPath"))
             {
-                boolsForSides  = true;
-                canMoveLeft = boolsForSides;
-                canMoveRight = boolsForSides;
+                canMoveLeft = true;
+                canMoveRight = true;
             }
 
             else if (obj.CompareTag("VerticalPath"))
             {
-                boolsForSides = true;
-                canMoveDown = boolsForSides;
-                canMoveUp = boolsForSides;
+                canMoveDown = true;
+                canMoveUp = true;
             }
 
             else if (obj.CompareTag("leftWall"))
@@ -167,20 +163,16 @@ public class Players : MonoBehaviour
     {
         if (obj.gameObject.tag != "wave")
         {
-            bool boolsForSides;
-
             if (obj.gameObject.tag == "HorizontalPath")
             {
-                boolsForSides = false;
-                canMoveRight = boolsForSides;
-                canMoveLeft = boolsForSides;
+                canMoveRight = false;
+                canMoveLeft = false;
             }
 
             else if (obj.gameObject.tag == "VerticalPath")
             {
-                boolsForSides = false;
-                canMoveDown = boolsForSides;
-                canMoveUp = boolsForSides;
+                canMoveDown = false;
+                canMoveUp = false;
             }
 
             else if (obj.CompareTag("leftWall"))
