@@ -21,10 +21,10 @@ public class Freeze : MonoBehaviour
             executorName = obj.gameObject.name;
             for (int i = 0; i < players.Length; i++)
             {
-                if (players[i].gameObject.name != executorName)
+                if (players[i].name != executorName)
                 {
                     players[i].GetComponent<Players>().speed = 0;
-                    players[i].gameObject.transform.GetChild(5).gameObject.SetActive(true);
+                    players[i].transform.GetChild(5).gameObject.SetActive(true);
                 }
             }
 
@@ -42,10 +42,10 @@ public class Freeze : MonoBehaviour
         {
             if(players[i] != null)
             {
-                if (players[i].gameObject.name != executorName)
+                if (players[i].name != executorName)
                 {
                     players[i].GetComponent<Players>().speed = 25;
-                    players[i].gameObject.transform.GetChild(5).gameObject.SetActive(false);
+                    players[i].transform.GetChild(5).gameObject.SetActive(false);
                 }
             }
         }

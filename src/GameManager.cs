@@ -77,7 +77,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void setScores()
     {
-        GameObject scores = GameObject.FindGameObjectWithTag("CanvasResults").gameObject;
+        GameObject scores = GameObject.FindGameObjectWithTag("CanvasResults");
         if(playersArray.Length == 2)
         {
             scores.transform.GetChild(2).GetComponentInChildren<Text>().text = "= " + score[0];
@@ -208,7 +208,7 @@ public class GameManager : MonoBehaviour
         {
             for (int i = 0; i < playersArray.Length; i++)
             {
-                if (playersArray[i].gameObject.name != playerName)
+                if (playersArray[i].name != playerName)
                 {
                     if (playersArray[i].GetComponent<Players>().isAlive)
                     {

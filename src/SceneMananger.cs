@@ -54,7 +54,7 @@ public class SceneMananger : MonoBehaviour
         // Destroys the persistent GameManager, and its handler, so that a new game starts with a
         // fresh score and round count.
         SceneManager.activeSceneChanged -= GameManager.myGameManager.getAllPlayers;
-        Destroy(GameObject.Find("Game Manager").gameObject);
+        Destroy(GameObject.Find("Game Manager"));
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ public class SpikeBall : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Spikes = transform.GetChild(0).transform.GetChild(0).gameObject;    
+        Spikes = transform.GetChild(0).GetChild(0).gameObject;    
     }
 
     // Update is called once per frame
@@ -29,7 +29,7 @@ public class SpikeBall : MonoBehaviour
         float randomAngle = Random.Range(0f, 360f);
         transform.Rotate(Vector3.forward, randomAngle);
 
-        transform.GetChild(0).transform.Rotate(Vector3.forward, randomAngle*-1);
+        transform.GetChild(0).Rotate(Vector3.forward, randomAngle*-1);
 
         GetComponent<Rigidbody2D>().AddForce(transform.right * force, ForceMode2D.Impulse);
     }

@@ -22,7 +22,7 @@ public class SpikeballDuplicator : MonoBehaviour
             transform.GetChild(0).gameObject.SetActive(false);
             SpikeBallClone = Instantiate(SpikeBallClone, SpikeBallClone.transform.position, SpikeBallClone.transform.rotation);
 
-            Destroy(SpikeBallClone.gameObject, timer);
+            Destroy(SpikeBallClone, timer);
             Destroy(this.gameObject, timer+0.01f);
         }
     }

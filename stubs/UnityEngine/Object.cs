@@ -64,7 +64,6 @@ public class GameObject : Object
     }
 
     public Transform transform => (Transform)components[0];
-    public GameObject gameObject => this;
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
     public void SetActive(bool value) => activeSelf = value;
