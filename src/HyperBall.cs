@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HyperBall : MonoBehaviour
 {
-    private GameObject SpikeBallClone;
+    private GameObject spikeball;
     public float timer;
 
     // Start is called before the first frame update
@@ -28,9 +28,9 @@ public class HyperBall : MonoBehaviour
             GetComponent<BoxCollider2D>().enabled = false;
             transform.GetChild(0).gameObject.SetActive(false);
 
-            SpikeBallClone = GameObject.FindGameObjectWithTag("Spikeball");
-            SpikeBallClone.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-            SpikeBallClone.GetComponent<Rigidbody2D>().AddForce(transform.right * (SpikeBallClone.GetComponent<SpikeBall>().force *1.4f), ForceMode2D.Impulse);
+            spikeball = GameObject.FindGameObjectWithTag("Spikeball");
+            spikeball.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            spikeball.GetComponent<Rigidbody2D>().AddForce(transform.right * (spikeball.GetComponent<SpikeBall>().force *1.4f), ForceMode2D.Impulse);
 
             Invoke("ChangeToNormal", timer);
         }
@@ -41,8 +41,8 @@ public class HyperBall : MonoBehaviour
     /// </summary>
     void ChangeToNormal()
     {
-        SpikeBallClone.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-        SpikeBallClone.GetComponent<Rigidbody2D>().AddForce(transform.right * (SpikeBallClone.GetComponent<SpikeBall>().force * -1.4f), ForceMode2D.Impulse);
+        spikeball.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+        spikeball.GetComponent<Rigidbody2D>().AddForce(transform.right * (spikeball.GetComponent<SpikeBall>().force * -1.4f), ForceMode2D.Impulse);
         Destroy(this.gameObject);
     }
 }
