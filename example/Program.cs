@@ -1,4 +1,4 @@
-// The start: does the engine's part, running the screens in frames of 1/60 s from typed commands.
+// The example: does the engine's part, running the screens in frames of 1/60 s from typed commands.
 using System;
 using System.Linq;
 using System.Text;

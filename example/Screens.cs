@@ -1,4 +1,4 @@
-// The start's screens: built in code, as the engine's scene files would build them. Art is a
+// The example's screens: built in code, as the engine's scene files would build them. Art is a
 // blank placeholder: a sprite is a named Sprite and nothing more.
 using System;
 using System.Linq;
